@@ -9,8 +9,8 @@ using UnitySampleAssets.Cameras;
 using UnitySampleAssets.Vehicles.Car;
 
 /// <summary>
-/// Example host: does the engine's part for the game's two scenes. It builds the loaded scene,
-/// starts its scripts, then reads one command a line from standard input and passes game time.
+/// Example host: does the engine's part. It builds the loaded scene, starts its scripts, then
+/// carries out one command a line from standard input.
 /// </summary>
 public static class Program
 {
@@ -33,9 +33,6 @@ public static class Program
         }
     }
 
-    /// <summary>
-    /// Carries out one command, then a pending scene load, then prints the status line.
-    /// </summary>
     public static void Run(string command)
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -129,9 +126,7 @@ public static class Program
         return vehicle;
     }
 
-    /// <summary>
-    /// Scene 0: the main menu on a canvas, with the panels it is wired to.
-    /// </summary>
+    // Scene 0: the main menu and the panels it is wired to.
     public static void BuildMenu()
     {
         CanvasMenu menu = new GameObject("Canvas").AddComponent<CanvasMenu>();
@@ -144,10 +139,7 @@ public static class Program
         menu.exit = new GameObject("exit");
     }
 
-    /// <summary>
-    /// Scene 1: the gameplay scene for every level, with what GameManager, LevelManager and
-    /// level3end find by name or are wired to.
-    /// </summary>
+    // Scene 1, for every level: what GameManager, LevelManager and level3end find or are wired to.
     public static void BuildGameplay()
     {
         GameObject excavator = Vehicle("PlayerExcavator", 0);

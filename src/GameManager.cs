@@ -209,6 +209,7 @@ public class GameManager : MonoBehaviour
         PlayerExcavator.GetComponent<UnitySampleAssets.Vehicles.Car.CarUserControl>().enabled = true;//activate Excavator control
         GameObject.Find("Car Camera Rig").GetComponent<UnitySampleAssets.Cameras.AutoCam>().SetTarget(PlayerExcavator.transform.FindChild("CamTarget"));
         ResetControls();
+        Invoke("LateActivatorExcavator", 0.5f);
     }
     public void ActivateTruck()
     {

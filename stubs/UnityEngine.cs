@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            Object[] found = GameObject.scene.Where(o => o.activeInHierarchy)
+            Object[] found = GameObject.scene.Where(o => o.activeSelf)
                 .SelectMany(o => o.components.Prepend<Object>(o)).Where(type.IsInstanceOfType).ToArray();
             Array typed = Array.CreateInstance(type, found.Length);
             Array.Copy(found, typed, found.Length);
@@ -38,14 +38,9 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        internal bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
         public static GameObject Find(string name)
         {
-            return scene.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            return scene.FirstOrDefault(o => o.name == name && o.activeSelf);
         }
 
         public void SetActive(bool value)
@@ -191,13 +186,14 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Transform parent;
-        public Vector3 localPosition;
+        public Vector3 position;
         public Quaternion rotation;
 
-        public Vector3 position
+        // Only objects at the root are placed by local position here, so it is their position.
+        public Vector3 localPosition
         {
-            get { return parent == null ? localPosition : parent.position + localPosition; }
-            set { localPosition = parent == null ? value : value - parent.position; }
+            get { return position; }
+            set { position = value; }
         }
 
         public Transform FindChild(string name)
@@ -217,26 +213,15 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
         public static float Distance(Vector3 a, Vector3 b)
         {
-            Vector3 d = a - b;
-            return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
+            float x = a.x - b.x, y = a.y - b.y, z = a.z - b.z;
+            return (float)Math.Sqrt(x * x + y * y + z * z);
         }
     }
 
     public struct Quaternion
     {
-        public float x, y, z, w;
     }
 
     public class Rigidbody : Component

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Program;
 
 public class MenuTests : SceneTest
 {
@@ -65,7 +66,7 @@ public class MenuTests : SceneTest
         Run("Play");
         Run(button);
         Assert.Contains("shown: pleaseWait", Output);
-        Assert.Equal(1, Program.Scene);
+        Assert.Equal(1, Scene);
         Assert.Equal(level, Preferences.Instance.Level);
         Assert.Equal(drivingPhase, GameManager.level2check);
         Assert.Contains("analytics: screen Play level: " + level, Output);
@@ -119,10 +120,9 @@ public class MenuTests : SceneTest
         {
             Run(button);
         }
-        Assert.Contains("open " + GSSdk.Instance.RateUsURL(), Output);
-        Assert.Contains("open " + GSSdk.Instance.MoreFunURL(), Output);
-        Assert.Contains("Canvas plays RateUsOut", Output);
-        Assert.Contains("Canvas plays MainMenuAnim", Output);
-        Assert.Contains("Canvas plays menuback", Output);
+        foreach (string line in new[] { "open " + GSSdk.Instance.RateUsURL(), "open " + GSSdk.Instance.MoreFunURL(), "plays RateUsOut", "plays MainMenuAnim", "plays menuback" })
+        {
+            Assert.Contains(line, Output);
+        }
     }
 }

@@ -33,9 +33,4 @@ public abstract class SceneTest
         Application.LoadLevel(scene);
         Program.Run("");
     }
-
-    protected static void Run(string command)
-    {
-        Program.Run(command);
-    }
 }

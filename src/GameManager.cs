@@ -169,6 +169,7 @@ public class GameManager : MonoBehaviour
         a--;
         if (a < 0)
         {
+            CancelInvoke("timer");
             GameOver();
         }
         else
@@ -293,7 +294,8 @@ public class GameManager : MonoBehaviour
         animationCanvas.Play("levelCompleteAnim");
         StartCoroutine("setTimeScale", 2f);
         GameObject.Find("btnPaused").SetActive(false);
-        if (level2check)
+        CancelInvoke("timer");
+        if (level2check && Preferences.Instance.Level == 1)
         {
             Preferences.Instance.LevelUnlock = Preferences.Instance.LevelUnlock + 1;
         }

@@ -134,6 +134,11 @@ namespace UnityEngine
             pending.Add(new Pending { due = Time.time + time, rate = repeatRate, owner = this, method = methodName });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            pending.RemoveAll(p => p.owner == this && p.method == methodName);
+        }
+
         public void StartCoroutine(string methodName, object value)
         {
             Resume(new Pending { owner = this, routine = (IEnumerator)Call(methodName, new[] { value }) });
@@ -172,12 +177,12 @@ namespace UnityEngine
                 }
                 else
                 {
-                    next.owner.Call(next.method, null);
                     if (next.rate >= 0)
                     {
                         next.due += next.rate;
                         pending.Add(next);
                     }
+                    next.owner.Call(next.method, null);
                 }
             }
         }

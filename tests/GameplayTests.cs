@@ -141,6 +141,7 @@ public class GameplayTests : SceneTest
     [InlineData(3, 3, false, 4, true)]
     [InlineData(2, 3, false, 3, true)]
     [InlineData(1, 1, true, 3, true)]
+    [InlineData(2, 3, true, 3, true)]
     [InlineData(5, 5, false, 6, false)]
     public void FinishingShowsTheBridgeCompletesTheLevelAndUnlocksFromTheHighest(int level, int unlocked, bool drivingPhase, int unlockedAfter, bool nextShown)
     {

@@ -165,16 +165,16 @@ public class GameManager : MonoBehaviour
     {
         // Throws if the label is not an integer. From "150" the label reaches 0 on the 150th tick,
         // and the next tick calls GameOver.
-        int a = int.Parse(txtTimer.text.ToString());
-        a--;
-        if (a < 0)
+        int secondsLeft = int.Parse(txtTimer.text);
+        secondsLeft--;
+        if (secondsLeft < 0)
         {
             CancelInvoke("timer");
             GameOver();
         }
         else
         {
-            txtTimer.text = a.ToString();
+            txtTimer.text = secondsLeft.ToString();
         }
 
     }
@@ -186,10 +186,10 @@ public class GameManager : MonoBehaviour
         {
         }
         Debug.Log("Sand picking count: " + SandPicker.pickingCount);
-        float distanceTrTc = Vector3.Distance(excavator.position, truck.position);
+        float distanceToTruck = Vector3.Distance(excavator.position, truck.position);
         // Runs every frame, so it overrides any storyTeller.SetActive(false) made elsewhere while
         // the two are within 10 units.
-        if (distanceTrTc < 10)
+        if (distanceToTruck < 10)
         {
             storyTeller.SetActive(true);
         }

@@ -19,14 +19,14 @@ public class LevelManager : MonoBehaviour
         Debug.Log(Preferences.Instance.Level);
         // All spawns start hidden, and only the current level's placing spawn is shown again
         // below.
-        foreach (Transform et in truckSpawns)
+        foreach (Transform spawn in truckSpawns)
         {
-            et.gameObject.SetActive(false);
+            spawn.gameObject.SetActive(false);
         }
 
-        foreach (Transform et in placingSpawns)
+        foreach (Transform spawn in placingSpawns)
         {
-            et.gameObject.SetActive(false);
+            spawn.gameObject.SetActive(false);
         }
         if (Preferences.Instance.Level == 3)
         {
